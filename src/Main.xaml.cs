@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
@@ -21,6 +22,45 @@ namespace SelriLia
     /// </summary>
     public partial class Main : Window
     {
+        ObservableCollection<ReviewManager.ProductReview> productReviews = new ObservableCollection<ReviewManager.ProductReview>();
+        public ObservableCollection<KeyValue> currentWords = new ObservableCollection<KeyValue>();
+        CancellationTokenSource cancellationToken = new CancellationTokenSource();
+        BackgroundWorker backgroundWorker = new BackgroundWorker();
+
+        public Main()
+        {
+            InitializeComponent();
+            reviewsgrid.ItemsSource = productReviews;
+            wordsgrid.ItemsSource = currentWords;
+            backgroundWorker.DoWork += backgroundWorker_DoWork;
+            backgroundWorker.RunWorkerCompleted += backgroundWorker_RunWorkerCompleted;
+        }
+
+        #region Background search
+        private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            cancellationToken = new CancellationTokenSource();
+            e.Result = ReviewManager.GetReviews(Globals.KeywordDialog._reviewInput, cancellationToken.Token);
+        }
+
+        private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Find Reviews", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            else
+            {
+                productReviews.Clear();
+                foreach (var item in (List<ReviewManager.ProductReview>)e.Result)
+                {
+                    productReviews.Add(item);
+                }
+                txtstatus.Content = productReviews.Count + " reviews found";
+                txtstatus.Visibility = Visibility.Visible;
+            }
+        }
+        #endregion
         #region Export review to HTML
         /// <summary>
         /// Export /Save reviews to HTML
@@ -176,7 +216,7 @@ namespace SelriLia
                                          select x.Review).ToList<string>();
                     List<string> _r = string.Join(" ", temp).Split(' ').ToList<string>();
                     List<string> _sw = _stopWords.Split(',').ToList<string>();
-                    List<string> _f = _r.Except(_sw).ToList<string>();
+                    List<string> _f = _r.Where(x => !_sw.Contains(x)).ToList<string>();
 
                     _reviews = string.Join(" ", _f);
 
