@@ -290,6 +290,11 @@ namespace SelriLia
         private void findrev_Click(object sender, MouseButtonEventArgs e)
         {
             txtstatus.Visibility = Visibility.Hidden;
+            if (backgroundWorker.IsBusy)
+            {
+                MessageBox.Show("Search is still running", "Find Reviews", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
             Globals.KeywordDialog = new KeywordDialog();
             Globals.KeywordDialog.Owner = this;
             if (Globals.KeywordDialog.ShowDialog() == true)
