@@ -173,7 +173,7 @@ namespace SelriLia
         }
         #endregion
         #region Open Stopwords screen
-        private void stopwords_Click(object arg1, MouseEventArgs arg2)
+        private void stopwords_Click(object sender, MouseEventArgs e)
         {
             txtstatus.Visibility = Visibility.Hidden;
             Globals.StopWords = new StopWords();
@@ -199,7 +199,7 @@ namespace SelriLia
         }
         #endregion
         #region Generate Words Array
-        private void GenerateWordStates_Click(object arg1, MouseEventArgs arg2)
+        private void GenerateWordStates_Click(object sender, MouseEventArgs e)
         {
             txtstatus.Visibility = Visibility.Hidden;
             if (productReviews.Count > 0)
@@ -246,7 +246,7 @@ namespace SelriLia
         }
         #endregion
         #region Clear Words grid
-        private void clearWords_Click(object arg1, MouseEventArgs arg2)
+        private void clearWords_Click(object sender, MouseEventArgs e)
         {
             txtstatus.Visibility = Visibility.Hidden;
             if (currentWords.Count > 0)
@@ -270,7 +270,7 @@ namespace SelriLia
         }
         #endregion
         #region Cancel Background Thread
-        private void Stop_Click(object arg1, MouseEventArgs arg2)
+        private void Stop_Click(object sender, MouseEventArgs e)
         {
             cancellationToken.Cancel();
         }
