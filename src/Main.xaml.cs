@@ -87,7 +87,7 @@ namespace SelriLia
                     }
                     TempStr = TempStr.Replace("{rows}",Rows);
 
-                    File.WriteAllText(sfilename, TempStr.ToString());
+                    File.WriteAllText(sfilename, TempStr);
                     Process.Start(new ProcessStartInfo(sfilename));
                     MessageBox.Show("Reviews saved successfully", "Save Reviews", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
